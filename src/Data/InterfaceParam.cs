@@ -1,0 +1,32 @@
+namespace PelvaLor.Data
+{
+    /// <summary>
+    /// Connection settings for the service. Proc_* methods copy Appkey, FDBH, SKTNO and ChannelCode
+    /// into every request and post to Url.
+    /// </summary>
+    public class InterfaceParam
+    {
+        private int id;
+        private string name;
+        private string url;
+        private string appkey;
+        private string appsecret;
+        private string channelCode;
+        private string val2;
+        private string fdbh;
+        private string sktno;
+
+        public int Id { get => id; set => id = value; }
+        public string Name { get => name; set => name = value; }
+        public string Url { get => url; set => url = value; }
+        public string Appkey { get => appkey; set => appkey = value; }
+        public string Appsecret { get => appsecret; set => appsecret = value; }
+        public string ChannelCode { get => channelCode; set => channelCode = value; }
+        /// <summary>
+        /// ValieTime is backed by the field val2, not by a field of a matching name.
+        /// </summary>
+        public string ValieTime { get => val2; set => val2 = value; }
+        public string FDBH { get => fdbh; set => fdbh = value; }
+        public string SKTNO { get => sktno; set => sktno = value; }
+    }
+}
