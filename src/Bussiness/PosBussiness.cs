@@ -392,8 +392,7 @@ namespace PelvaLor.Bussiness
             msg = null;
             res = "";
 
-            // The command_id sent here is "FINISHCERTIFY".
-            req.command_id = "FINISHCERTIFY";
+            req.command_id = "RETURNCERTIFY";
             req.keyt = interfaceParam.Appkey;
             req.shop_id = interfaceParam.FDBH;
             req.terminal_id = interfaceParam.SKTNO;
