@@ -154,7 +154,7 @@ namespace PelvaLor.Bussiness
 
             // Replaces the literal four characters \r\n (backslash, r, backslash, n), not real
             // line breaks. The key file's text is used as the Modulus element.
-            strPublicKey = "<RSAKeyValue><Modulus>" + strPublicKey.Replace("\\r\\n", "") + "</Modulus><Exponent>DEMO-SHOP</Exponent></RSAKeyValue>";
+            strPublicKey = "<RSAKeyValue><Modulus>" + strPublicKey.Replace("\\r\\n", "") + "</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
 
 
             RSACryptoServiceProvider publicRSA = new RSACryptoServiceProvider();
