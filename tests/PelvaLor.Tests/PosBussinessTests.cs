@@ -17,7 +17,8 @@ namespace PelvaLor.Tests
             long stamp = long.Parse(PosBussiness.GetTimeStamp());
             long after = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
-            Assert.InRange(stamp, before, after);
+            // GetTimeStamp rounds to the nearest millisecond, so it may be one above after.
+            Assert.InRange(stamp, before, after + 1);
         }
 
         [Fact]
