@@ -157,14 +157,16 @@ namespace PelvaLor.Bussiness
             strPublicKey = "<RSAKeyValue><Modulus>" + strPublicKey.Replace("\\r\\n", "") + "</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
 
 
-            RSACryptoServiceProvider publicRSA = new RSACryptoServiceProvider();
-            publicRSA.FromXmlString(strPublicKey);
-            byte[] cipherbytes;
-            byte[] str1 = System.Text.Encoding.UTF8.GetBytes(strText);
-            // Passing false selects PKCS#1 v1.5 padding. The input must fit within the key size
-            // minus 11 bytes, or Encrypt throws.
-            cipherbytes = publicRSA.Encrypt(str1, false);
-            return Convert.ToBase64String(cipherbytes); ;
+            using (RSACryptoServiceProvider publicRSA = new RSACryptoServiceProvider())
+            {
+                publicRSA.FromXmlString(strPublicKey);
+                byte[] cipherbytes;
+                byte[] str1 = System.Text.Encoding.UTF8.GetBytes(strText);
+                // Passing false selects PKCS#1 v1.5 padding. The input must fit within the key size
+                // minus 11 bytes, or Encrypt throws.
+                cipherbytes = publicRSA.Encrypt(str1, false);
+                return Convert.ToBase64String(cipherbytes); ;
+            }
         }
 
         /// <summary>
