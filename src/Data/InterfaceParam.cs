@@ -12,7 +12,7 @@ namespace PelvaLor.Data
         private string appkey;
         private string appsecret;
         private string channelCode;
-        private string val2;
+        private string valieTime;
         private string fdbh;
         private string sktno;
 
@@ -22,10 +22,7 @@ namespace PelvaLor.Data
         public string Appkey { get => appkey; set => appkey = value; }
         public string Appsecret { get => appsecret; set => appsecret = value; }
         public string ChannelCode { get => channelCode; set => channelCode = value; }
-        /// <summary>
-        /// ValieTime is backed by the field val2, not by a field of a matching name.
-        /// </summary>
-        public string ValieTime { get => val2; set => val2 = value; }
+        public string ValieTime { get => valieTime; set => valieTime = value; }
         public string FDBH { get => fdbh; set => fdbh = value; }
         public string SKTNO { get => sktno; set => sktno = value; }
     }
