@@ -161,10 +161,10 @@ namespace PelvaLor.Bussiness
             {
                 publicRSA.FromXmlString(strPublicKey);
                 byte[] cipherbytes;
-                byte[] str1 = System.Text.Encoding.UTF8.GetBytes(strText);
+                byte[] textBytes = System.Text.Encoding.UTF8.GetBytes(strText);
                 // Passing false selects PKCS#1 v1.5 padding. The input must fit within the key size
                 // minus 11 bytes, or Encrypt throws.
-                cipherbytes = publicRSA.Encrypt(str1, false);
+                cipherbytes = publicRSA.Encrypt(textBytes, false);
                 return Convert.ToBase64String(cipherbytes); ;
             }
         }
@@ -274,11 +274,11 @@ namespace PelvaLor.Bussiness
 
                     // Unlike Proc_VIPCERTIFY, this parses ret_flag from the top level of the reply
                     // and does not read return_code.
-                    R_POSPAY d_res = JsonHelper.FromJson<R_POSPAY>(response);
+                    R_POSPAY dataRes = JsonHelper.FromJson<R_POSPAY>(response);
 
-                    if (d_res.ret_flag != "0")
+                    if (dataRes.ret_flag != "0")
                     {
-                        msg = d_res.ret_msg;
+                        msg = dataRes.ret_msg;
                         return false;
                     }               
                     res = response;
@@ -320,11 +320,11 @@ namespace PelvaLor.Bussiness
 
                     // Success means ret_flag is "0". A reply without ret_flag fails the check and
                     // returns ret_msg.
-                    R_PAYCERTIFY req_res = JsonHelper.FromJson<R_PAYCERTIFY>(response);
+                    R_PAYCERTIFY dataRes = JsonHelper.FromJson<R_PAYCERTIFY>(response);
 
-                    if (req_res.ret_flag != "0")
+                    if (dataRes.ret_flag != "0")
                     {
-                        msg = req_res.ret_msg;
+                        msg = dataRes.ret_msg;
                         return false;
                     }
                     res = response;
@@ -365,11 +365,11 @@ namespace PelvaLor.Bussiness
                 {
 
                     // Success requires ret_flag to be "0" at the top level of the reply.
-                    R_FINISHCERTIFY req_res = JsonHelper.FromJson<R_FINISHCERTIFY>(response);
+                    R_FINISHCERTIFY dataRes = JsonHelper.FromJson<R_FINISHCERTIFY>(response);
 
-                    if (req_res.ret_flag != "0")
+                    if (dataRes.ret_flag != "0")
                     {
-                        msg = req_res.ret_msg;
+                        msg = dataRes.ret_msg;
                         return false;
                     }
                     res = response;
@@ -409,11 +409,11 @@ namespace PelvaLor.Bussiness
                 {
 
                     // The reply is read as R_RETURNCERTIFY, and only ret_flag decides success.
-                    R_RETURNCERTIFY req_res = JsonHelper.FromJson<R_RETURNCERTIFY>(response);
+                    R_RETURNCERTIFY dataRes = JsonHelper.FromJson<R_RETURNCERTIFY>(response);
 
-                    if (req_res.ret_flag != "0")
+                    if (dataRes.ret_flag != "0")
                     {
-                        msg = req_res.ret_msg;
+                        msg = dataRes.ret_msg;
                         return false;
                     }
 
