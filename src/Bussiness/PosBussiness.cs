@@ -64,8 +64,7 @@ namespace PelvaLor.Bussiness
                 // GetResponse throws on HTTP error statuses. The catch below then returns false
                 // with the exception text in response.
                 var sr = new System.IO.StreamReader(webRequest.GetResponse().GetResponseStream());
-                var responseString = sr.ReadToEnd().Trim();
-                response = responseString;
+                response = sr.ReadToEnd().Trim();
 
                 LogHelper.InfoInterface("接口接收 ", "[" + url + "]数据:" + response);
 
@@ -160,12 +159,11 @@ namespace PelvaLor.Bussiness
             using (RSACryptoServiceProvider publicRSA = new RSACryptoServiceProvider())
             {
                 publicRSA.FromXmlString(strPublicKey);
-                byte[] cipherbytes;
                 byte[] textBytes = System.Text.Encoding.UTF8.GetBytes(strText);
                 // Passing false selects PKCS#1 v1.5 padding. The input must fit within the key size
                 // minus 11 bytes, or Encrypt throws.
-                cipherbytes = publicRSA.Encrypt(textBytes, false);
-                return Convert.ToBase64String(cipherbytes); ;
+                byte[] cipherbytes = publicRSA.Encrypt(textBytes, false);
+                return Convert.ToBase64String(cipherbytes);
             }
         }
 
