@@ -87,8 +87,8 @@ namespace PelvaLor.Bussiness
                 LogHelper.InfoInterface("接口发送 ", url);
 
                 var client = new RestClient(url);
-                // A value of -1 disables RestSharp's timeout, so this call can wait indefinitely.
-                client.Timeout = -1;
+                // Timeout.Infinite disables RestSharp's timeout, so this call can wait indefinitely.
+                client.Timeout = System.Threading.Timeout.Infinite;
                 var request = new RestRequest(Method.GET);
                 IRestResponse postRes = client.Execute(request);
 
@@ -115,7 +115,7 @@ namespace PelvaLor.Bussiness
                 LogHelper.InfoInterface("接口发送 ", "[" + url + "]数据:" + data);
 
                 var client = new RestClient(url);
-                client.Timeout = -1;
+                client.Timeout = System.Threading.Timeout.Infinite;
                 var request = new RestRequest(Method.POST);
 
                 request.AddHeader("Content-Type", "application/json");
